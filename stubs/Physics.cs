@@ -47,7 +47,7 @@ namespace UnityEngine
             {
                 // The gap between capsule and box, with the capsule moved by the fraction t of the sweep.
                 Func<float, float> gap = t => Minimum(s => box.Distance(point1 + (point2 - point1) * s + sweep * t), out _) - radius;
-                if (gap(0) <= 0 || box.Distance((point1 + point2) / 2 + sweep / 2) > radius + ((point2 - point1).magnitude + maxDistance) / 2 || Minimum(gap, out float touching) > 0)
+                if (sweep == Vector3.zero || gap(0) <= 0 || box.Distance((point1 + point2) / 2 + sweep / 2) > radius + ((point2 - point1).magnitude + maxDistance) / 2 || Minimum(gap, out float touching) > 0)
                 {
                     continue;
                 }
@@ -74,23 +74,34 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// The least value of a convex function over 0 to 1, and where it lies.
+        /// The least value of a convex function over 0 to 1, and where it lies, by golden-section search.
         /// </summary>
         private static float Minimum(Func<float, float> convex, out float at)
         {
+            const float ratio = 0.618034f;
             float low = 0;
             float high = 1;
+            float left = 1 - ratio;
+            float right = ratio;
+            float left_value = convex(left);
+            float right_value = convex(right);
             for (int i = 0; i < 24; i++)
             {
-                float left = low + (high - low) / 3;
-                float right = high - (high - low) / 3;
-                if (convex(left) <= convex(right))
+                if (left_value <= right_value)
                 {
                     high = right;
+                    right = left;
+                    right_value = left_value;
+                    left = high - ratio * (high - low);
+                    left_value = convex(left);
                 }
                 else
                 {
                     low = left;
+                    left = right;
+                    left_value = right_value;
+                    right = low + ratio * (high - low);
+                    right_value = convex(right);
                 }
             }
             at = (low + high) / 2;
