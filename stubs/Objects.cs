@@ -29,12 +29,11 @@ namespace UnityEngine
         {
             return original.Clone(parent, original.name + "(Clone)");
         }
+        /// <summary>
+        /// Copies the component's object and returns the copy's matching component.
+        /// </summary>
         public static T Instantiate<T>(T original, Transform parent) where T : Object
         {
-            if (original is GameObject game_object)
-            {
-                return (T)(Object)Instantiate(game_object, parent);
-            }
             GameObject source = ((Component)(Object)original).gameObject;
             return (T)(Object)Instantiate(source, parent).components[source.components.IndexOf((Component)(Object)original)];
         }

@@ -17,7 +17,7 @@ public class JobTests
     private static string Play(params string[] commands)
     {
         Kitchen.Open();
-        return commands.Select(Kitchen.Command).ToArray().Last();
+        return commands.Select(Kitchen.Command).ToArray().LastOrDefault();
     }
 
     private static string Part(string screen, string name)
@@ -126,14 +126,14 @@ public class JobTests
     [Fact]
     public void MushroomShelfGivesTheModifier()
     {
-        Play("wait");
+        Play();
         Assert.Equal("holds Mushroom", Part(Use("Mushroom Shelf"), "holds"));
     }
 
     [Fact]
     public void TripleFlaskBrewsPouredEssencesIntoAMixtureAndEmptiesItsSlots()
     {
-        Play("wait");
+        Play();
         Use("Blue Essence Shelf");
         Use("Triple Flask");
         Assert.Equal(new[] { new Color(0.2f, 0.4f, 1), grey, grey }, SlotColours());
@@ -150,7 +150,7 @@ public class JobTests
     [Fact]
     public void ApparatusBrewsTheMixtureAndTheMushroomIntoAPotion()
     {
-        Play("wait");
+        Play();
         Mix("Blue Essence", "Green Essence");
         Use("Apparatus");
         Use("Mushroom Shelf");
@@ -174,7 +174,7 @@ public class JobTests
     [Fact]
     public void PortalSellsAPotionForTheFirstMatchingOrder()
     {
-        Play("wait");
+        Play();
         Brew("Blue Essence", "Green Essence");
         string screen = Use("Selling Portal");
         Assert.Equal("score 00001", Part(screen, "score"));
@@ -185,7 +185,7 @@ public class JobTests
     [Fact]
     public void PortalKeepsAPotionWhoseCountOrIngredientsMatchNoOrder()
     {
-        Play("wait");
+        Play();
         Brew("Red Essence", "Blue Essence");
         Assert.StartsWith("holds Complete Potion (Red Essence, Blue Essence, Mushroom)", Part(Use("Selling Portal"), "holds"));
         Use("Fireplace");
@@ -211,7 +211,7 @@ public class JobTests
     [Fact]
     public void AfterGameOverKeysDoNothingAndNoBrewStarts()
     {
-        Play("wait");
+        Play();
         Use("Blue Essence Shelf");
         Use("Triple Flask");
         Use("Green Essence Shelf");
@@ -238,7 +238,7 @@ public class JobTests
     [Fact]
     public void TripleFlaskRefusesRepeatsAndNonEssencesAndGivesTheMixtureToEmptyHands()
     {
-        Play("wait");
+        Play();
         Walk("Triple Flask");
         Assert.DoesNotContain("| Triple Flask ", Kitchen.Command("f"));
         Use("Blue Essence Shelf");
@@ -258,7 +258,7 @@ public class JobTests
     [Fact]
     public void ApparatusTakesAMixtureThenTheMushroomAndBrewsOnlyWithBoth()
     {
-        Play("wait");
+        Play();
         Use("Mushroom Shelf");
         Assert.Equal("holds Mushroom", Part(Use("Apparatus"), "holds"));
         Use("Fireplace");
