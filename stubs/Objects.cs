@@ -34,8 +34,8 @@ namespace UnityEngine
         /// </summary>
         public static T Instantiate<T>(T original, Transform parent) where T : Object
         {
-            GameObject source = ((Component)(Object)original).gameObject;
-            return (T)(Object)Instantiate(source, parent).components[source.components.IndexOf((Component)(Object)original)];
+            Component component = (Component)(Object)original;
+            return (T)(Object)Instantiate(component.gameObject, parent).components[component.gameObject.components.IndexOf(component)];
         }
         public static void Destroy(Object target) => Engine.Destroy((GameObject)target);
     }

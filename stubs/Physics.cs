@@ -43,11 +43,15 @@ namespace UnityEngine
             hitInfo = default;
             Vector3 sweep = direction.normalized * maxDistance;
             float nearest = float.MaxValue;
+            if (sweep == Vector3.zero)
+            {
+                return false;
+            }
             foreach (BoxCollider box in Engine.Active<BoxCollider>())
             {
                 // The gap between capsule and box, with the capsule moved by the fraction t of the sweep.
                 Func<float, float> gap = t => Minimum(s => box.Distance(point1 + (point2 - point1) * s + sweep * t), out _) - radius;
-                if (sweep == Vector3.zero || gap(0) <= 0 || box.Distance((point1 + point2) / 2 + sweep / 2) > radius + ((point2 - point1).magnitude + maxDistance) / 2 || Minimum(gap, out float touching) > 0)
+                if (gap(0) <= 0 || box.Distance((point1 + point2) / 2 + sweep / 2) > radius + ((point2 - point1).magnitude + maxDistance) / 2 || Minimum(gap, out float touching) > 0)
                 {
                     continue;
                 }
