@@ -19,6 +19,10 @@ public class InputManagmentScript : MonoBehaviour
         player_motion_actions.BasicMovement.Interaction.performed += FireInteractionEvent;
         player_motion_actions.BasicMovement.Activation.performed += FireActivationEvent;
     }
+    private void OnDestroy()
+    {
+        player_motion_actions.BasicMovement.Disable();
+    }
     public Vector3 GetMotionDirection()
     {
         // Movement is zeroed after game over so the player stops.

@@ -19,5 +19,12 @@ public class PlayerMotion
             Interaction.Enable();
             Activation.Enable();
         }
+
+        public void Disable()
+        {
+            HorizontalMotion.Disable();
+            Interaction.Disable();
+            Activation.Disable();
+        }
     }
 }

@@ -26,8 +26,8 @@ public class TripleFlask : Interactable
         slider_canvas.gameObject.SetActive(false);
         // The first content renderer's starting color is kept so emptied slots can be reset to it.
         base_color = contents[0].GetComponent<Renderer>().material.color;
-        // One mixture instance is created and reused; it is handed to the player and later rebuilt
-        // with a new ingredient list.
+        // The first mixture instance is created here; each one handed to the player is replaced
+        // with a new one.
         mixture = ScriptableObject.CreateInstance<ElementSO>();
         mixture.name = "Elemental Mixture";
         mixture.type = "Mixture";
@@ -42,8 +42,7 @@ public class TripleFlask : Interactable
         {
             if(state == State.Empty)
             {
-                // A fresh list is made rather than cleared, because the mixture last handed out
-                // still refers to the old one.
+                // Each new mixture gets its ingredient list here, before its first essence.
                 mixture.ingredients = new List<ElementSO>();
                 mixture.ingredients_count = 0;
             }
@@ -72,6 +71,11 @@ public class TripleFlask : Interactable
                 color_count = 0;
                 state = State.Empty;
                 player.Hold(mixture);
+                // The flask goes on with a new mixture, so the one handed out keeps its ingredients.
+                mixture = ScriptableObject.CreateInstance<ElementSO>();
+                mixture.name = "Elemental Mixture";
+                mixture.type = "Mixture";
+                mixture.element_prefab = mixture_prefab;
             }
         }
     }

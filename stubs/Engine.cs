@@ -112,6 +112,7 @@ namespace UnityEngine
             target.transform.parent = null;
             foreach (GameObject member in target.Family())
             {
+                member.components.OfType<MonoBehaviour>().Where(awoken.Contains).ToList().ForEach(behaviour => Send(behaviour, "OnDestroy"));
                 member.is_destroyed = true;
                 objects.Remove(member);
             }

@@ -56,6 +56,8 @@ namespace UnityEngine.InputSystem
             }
         }
 
+        public void Disable() => enabled_actions.Remove(this);
+
         public TValue ReadValue<TValue>() where TValue : struct
         {
             Func<int, float> held = index => Keyboard.current.held_keys.Contains(keys[index]) ? 1 : 0;

@@ -145,6 +145,7 @@ public class JobTests
         Kitchen.Command("e");
         Assert.Equal("holds Elemental Mixture (Blue Essence, Green Essence) #3366FF #33CC4C", Part(Kitchen.Command("wait"), "holds"));
         Assert.Equal(new[] { grey, grey, grey }, SlotColours());
+        Assert.Equal("holds Elemental Mixture (Blue Essence, Green Essence) #3366FF #33CC4C", Part(Kitchen.Command("e"), "holds"));
     }
 
     [Fact]
