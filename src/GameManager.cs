@@ -70,13 +70,13 @@ public class GameManager : MonoBehaviour
         {
             if(recipe.ingredients.Count == element.ingredients_count)
             {
-                bool is_triger_down = true;
+                bool is_matching = true;
                 foreach(ElementSO recipe_element in recipe.ingredients)
                 {
                     bool is_found = false;
-                    foreach(ElementSO element_in_recipe in element.ingredients)
+                    foreach(ElementSO ingredient in element.ingredients)
                     {
-                        if(element_in_recipe == recipe_element)
+                        if(ingredient == recipe_element)
                         {
                             is_found = true;
                             break;
@@ -84,11 +84,11 @@ public class GameManager : MonoBehaviour
                     }
                     if (!is_found)
                     {
-                        is_triger_down = false;
+                        is_matching = false;
                         break;
                     }
                 }
-                if(is_triger_down)
+                if(is_matching)
                 {
                     recipe_completed = true;
                     recipe_to_remove = recipe;

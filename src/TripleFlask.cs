@@ -115,9 +115,9 @@ public class TripleFlask : Interactable
     private bool Included(ElementSO element)
     {
         bool contained = false;
-        foreach (ElementSO ele in mixture.ingredients)
+        foreach (ElementSO ingredient in mixture.ingredients)
         {
-            if (ele == element)
+            if (ingredient == element)
             {
                 contained = true;
                 break;
