@@ -78,30 +78,30 @@ public class PlayerControlsScript : MonoBehaviour
     }
     private void HandleMotion()
     {
-        Vector3 motion_dic = input_manager.GetMotionDirection();
-        bool is_walking = motion_dic != Vector3.zero;
-        float player_movment_distans = Time.deltaTime * player_motion_speed;
+        Vector3 motion_direction = input_manager.GetMotionDirection();
+        bool is_walking = motion_direction != Vector3.zero;
+        float player_motion_distance = Time.deltaTime * player_motion_speed;
         // The capsule from player_base to player_height is swept along the full motion first.
-        bool can_move_diognal = !Physics.CapsuleCast(transform.position + (transform.up * player_base), transform.position + (transform.up * player_height), player_radius, motion_dic, player_movment_distans);
+        bool can_move_diagonal = !Physics.CapsuleCast(transform.position + (transform.up * player_base), transform.position + (transform.up * player_height), player_radius, motion_direction, player_motion_distance);
         // If blocked, try sliding along x only, then z only, so the player slides along walls.
-        bool can_move_vertical = can_move_diognal || !Physics.CapsuleCast(transform.position + (transform.up * player_base), transform.position + (transform.up * player_height), player_radius, new Vector3(motion_dic.x, 0, 0), player_movment_distans);
-        bool can_move_horison = can_move_diognal || !Physics.CapsuleCast(transform.position + (transform.up * player_base), transform.position + (transform.up * player_height), player_radius, new Vector3(0, 0, motion_dic.z), player_movment_distans);
-        if (can_move_diognal)
+        bool can_move_along_x = can_move_diagonal || !Physics.CapsuleCast(transform.position + (transform.up * player_base), transform.position + (transform.up * player_height), player_radius, new Vector3(motion_direction.x, 0, 0), player_motion_distance);
+        bool can_move_along_z = can_move_diagonal || !Physics.CapsuleCast(transform.position + (transform.up * player_base), transform.position + (transform.up * player_height), player_radius, new Vector3(0, 0, motion_direction.z), player_motion_distance);
+        if (can_move_diagonal)
         {
-            transform.position += motion_dic * player_motion_speed * Time.deltaTime;
+            transform.position += motion_direction * player_motion_speed * Time.deltaTime;
         }
-        else if (can_move_vertical)
+        else if (can_move_along_x)
         {
             // The single axis is normalized, so sliding keeps full speed even for a shallow input.
-            transform.position += new Vector3(motion_dic.x, 0, 0).normalized * player_motion_speed * Time.deltaTime;
+            transform.position += new Vector3(motion_direction.x, 0, 0).normalized * player_motion_speed * Time.deltaTime;
         }
-        else if (can_move_horison)
+        else if (can_move_along_z)
         {
-            transform.position += new Vector3(0, 0, motion_dic.z).normalized * player_motion_speed * Time.deltaTime;
+            transform.position += new Vector3(0, 0, motion_direction.z).normalized * player_motion_speed * Time.deltaTime;
         }
         player_animation.SetWalking(is_walking);
         // With no input the current facing is kept instead of turning toward zero.
-        transform.forward = Vector3.Slerp(transform.forward, motion_dic == Vector3.zero ? transform.forward : motion_dic  , Time.deltaTime * player_rotation_speed);
+        transform.forward = Vector3.Slerp(transform.forward, motion_direction == Vector3.zero ? transform.forward : motion_direction  , Time.deltaTime * player_rotation_speed);
     }
     private void FireInteractions(object sender, EventArgs args)
     {
