@@ -9,14 +9,14 @@ public class PlayerAnimationsScript : MonoBehaviour
     /// <summary>
     /// Must match the Animator parameter name exactly.
     /// </summary>
-    private string is_walking = "is_walking";
+    private string is_walking_parameter = "is_walking";
     // Start is called before the first frame update
     void Start()
     {
         player_animator = GetComponent<Animator>();
     }
-    public void SetWalking(bool is_walking_)
+    public void SetWalking(bool is_walking)
     {
-        player_animator.SetBool(is_walking, is_walking_);
+        player_animator.SetBool(is_walking_parameter, is_walking);
     }
 }
