@@ -119,7 +119,7 @@ public class Apparatus : Interactable
             {
                 time += Time.deltaTime;
                 // Progress fraction, e.g. 2.5 s of a 5 s brew shows 0.5.
-                slider.fillAmount = (float)time / processing_time;
+                slider.fillAmount = time / processing_time;
                 yield return null;
             }
             slider.fillAmount = 0f;

@@ -91,7 +91,7 @@ public class TripleFlask : Interactable
     private IEnumerator BrewingTimer()
     {
         // When the game is not running the flask stays in HasFluid and can be activated again.
-        if (game_manager.is_runninng == true)
+        if (game_manager.is_runninng)
         {
             slider_canvas.gameObject.SetActive(true);
             state = State.Brewing;
