@@ -9,7 +9,7 @@ using Xunit;
 /// Each test opens the kitchen level through the start and plays it with typed commands. The orders
 /// come from the stand-in's fixed seed: Forest Draught, Storm Elixir, Forest Draught, Fire Tonic.
 /// </summary>
-public class JobTests
+public class KitchenTests
 {
     private const string forest_draught = "Forest Draught [Green Essence Icon, Blue Essence Icon, Mushroom Icon]";
     private static readonly Color grey = new Color(0.5f, 0.5f, 0.5f);
